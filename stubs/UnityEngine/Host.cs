@@ -76,9 +76,10 @@ namespace UnityEngine
                 }
             }
 
+            RenderTexture src = new RenderTexture(Screen.width, Screen.height), dst = new RenderTexture(Screen.width, Screen.height);
             foreach (Camera cam in All<Camera>().Where(c => c.enabled)) {
                 foreach (MonoBehaviour s in cam.gameObject.components.OfType<MonoBehaviour>().Where(s => s.enabled)) {
-                    Send(s, "OnRenderImage", new RenderTexture(Screen.width, Screen.height), new RenderTexture(Screen.width, Screen.height));
+                    Send(s, "OnRenderImage", src, dst);
                 }
             }
 
@@ -133,21 +134,20 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (var p in now.Except(pairs).ToList()) {
-                Both(p, "OnTriggerEnter2D");
+            foreach (var (a, b) in now.Except(pairs).ToList()) {
+                Tell(a, "OnTriggerEnter2D", b);
+                Tell(b, "OnTriggerEnter2D", a);
             }
-            foreach (var p in pairs.Except(now).ToList()) {
-                Both(p, "OnTriggerExit2D");
+            foreach (var (a, b) in pairs.Except(now).ToList()) {
+                Tell(a, "OnTriggerExit2D", b);
+                Tell(b, "OnTriggerExit2D", a);
             }
             pairs = now;
         }
 
-        static void Both((CircleCollider2D a, CircleCollider2D b) p, string message) {
-            foreach (MonoBehaviour s in p.a.gameObject.components.OfType<MonoBehaviour>().Where(s => s)) {
-                Send(s, message, p.b);
-            }
-            foreach (MonoBehaviour s in p.b.gameObject.components.OfType<MonoBehaviour>().Where(s => s)) {
-                Send(s, message, p.a);
+        static void Tell(Collider2D self, string message, Collider2D other) {
+            foreach (MonoBehaviour s in self.gameObject.components.OfType<MonoBehaviour>().Where(s => s)) {
+                Send(s, message, other);
             }
         }
     }
