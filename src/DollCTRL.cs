@@ -47,7 +47,7 @@ public class DollCTRL : MonoBehaviour
     {
         shadow.transform.position = new Vector3(transform.position.x - 0.25f * transform.localScale.x, transform.position.y - 0.5f, transform.position.z);
         shadow.transform.rotation = transform.rotation;
-        shadow.transform.localScale = new Vector3(shadow.transform.localScale.x * transform.localScale.x, shadow.transform.localScale.y, shadow.transform.localScale.z);
+        shadow.transform.localScale = new Vector3(Mathf.Abs(shadow.transform.localScale.x) * transform.localScale.x, shadow.transform.localScale.y, shadow.transform.localScale.z);
 
         if ( rb.velocity.x != 0f )
         {

@@ -49,7 +49,7 @@ public class Key : MonoBehaviour
 
                 // The step scales with the squared gap, so a distant key catches up fast and slows
                 // as it nears.
-                float move = speedSum * Time.fixedDeltaTime;
+                float move = speedSum * Time.deltaTime;
 
                 transform.position = Vector3.MoveTowards(transform.position, target, move);
             } else {

@@ -41,6 +41,10 @@ public class JobTests
         Assert.Equal(doll.position.x - 0.25f, GameObject.Find("DollShadow").transform.position.x);
         Run(5, LeftArrow);
         Assert.Equal(-1, doll.localScale.x);
+        Transform shadow = GameObject.Find("DollShadow").transform;
+        Assert.Equal(-1, shadow.localScale.x);
+        Run(1, LeftArrow);
+        Assert.Equal(-1, shadow.localScale.x);
 
         Find<DollCTRL>("Doll").movement = false;
         float x = doll.position.x;
