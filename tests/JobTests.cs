@@ -33,15 +33,15 @@ public class JobTests
     public void DollWalksSwaysAndKeepsHerShadow() {
         Load("Level");
         Transform doll = GameObject.Find("Doll").transform;
+        Transform shadow = GameObject.Find("DollShadow").transform;
 
         Run(30, RightArrow);
         Assert.True(doll.position.x > 0.5f);
         Assert.Equal(1, doll.localScale.x);
         Assert.NotEqual(0, doll.eulerAngles.z);
-        Assert.Equal(doll.position.x - 0.25f, GameObject.Find("DollShadow").transform.position.x);
+        Assert.Equal(doll.position.x - 0.25f, shadow.position.x);
         Run(5, LeftArrow);
         Assert.Equal(-1, doll.localScale.x);
-        Transform shadow = GameObject.Find("DollShadow").transform;
         Assert.Equal(-1, shadow.localScale.x);
         Run(1, LeftArrow);
         Assert.Equal(-1, shadow.localScale.x);
