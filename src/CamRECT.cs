@@ -33,7 +33,7 @@ public class CamRECT : MonoBehaviour
     /// Fits a 16:9 viewport inside the window.
     /// </summary>
     void NewRect() {
-        windowAspect = (float)Screen.width / (float)Screen.height;
+        windowAspect = (float)Screen.width / Screen.height;
         // For example, a 4:3 window gives 1.333 / 1.778 = 0.75. Below 1 the view is letterboxed:
         // height 0.75, y 0.125.
         scaleHeight = windowAspect / targetAspect;
@@ -67,7 +67,7 @@ public class CamRECT : MonoBehaviour
     /// their parents.
     /// </summary>
     void NewScale() {
-        windowAspect = (float)Screen.width / (float)Screen.height;
+        windowAspect = (float)Screen.width / Screen.height;
 
         // This reads the scaleHeight left by NewRect, so NewRect must have run first.
         if (scaleHeight < 1.0f) {

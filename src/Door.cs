@@ -25,7 +25,7 @@ public class Door : MonoBehaviour
 
     void FixedUpdate() {
         // The physics overlap is sampled here and read in Update.
-        isDoll = (bool)Physics2D.OverlapCircle(dollCheck.position, checkRadius, whatIsDoll);
+        isDoll = Physics2D.OverlapCircle(dollCheck.position, checkRadius, whatIsDoll);
     }
 
     void Update() {
@@ -58,7 +58,7 @@ public class Door : MonoBehaviour
                 // The null check keeps a single arrow hint, spawned 1.1 below the check point,
                 // instead of one per frame.
                 if (arrowPref == null) {
-                    arrowPref = Instantiate(arrow, new Vector3(dollCheck.position.x, dollCheck.position.y - 1.1f, arrow.transform.position.z), Quaternion.identity) as GameObject;
+                    arrowPref = Instantiate(arrow, new Vector3(dollCheck.position.x, dollCheck.position.y - 1.1f, arrow.transform.position.z), Quaternion.identity);
                 }
             }
             else if (teleport != null) {
@@ -78,7 +78,7 @@ public class Door : MonoBehaviour
                 }
 
                 if (arrowPref == null) {
-                    arrowPref = Instantiate(arrow, new Vector3(dollCheck.position.x, dollCheck.position.y - 1.1f, arrow.transform.position.z), Quaternion.identity) as GameObject;
+                    arrowPref = Instantiate(arrow, new Vector3(dollCheck.position.x, dollCheck.position.y - 1.1f, arrow.transform.position.z), Quaternion.identity);
                 }
             }
         }

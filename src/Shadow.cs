@@ -18,7 +18,7 @@ public class Shadow : MonoBehaviour
     }
 
     void FixedUpdate() {
-        isMonster = (bool)Physics2D.OverlapCircle(monsterCheck.position, checkRadius, whatIsMonster);
+        isMonster = Physics2D.OverlapCircle(monsterCheck.position, checkRadius, whatIsMonster);
     }
 
     void Update() {
