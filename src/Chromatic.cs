@@ -40,10 +40,9 @@ public class Chromatic : MonoBehaviour
 
     void OnRenderImage(RenderTexture src, RenderTexture dst)
     {
-        float gam = gamma;
         // Set as a global, so it reaches every shader reading _gamma; Dithering writes the same
         // name.
-        Shader.SetGlobalFloat("_gamma", gam);
+        Shader.SetGlobalFloat("_gamma", gamma);
         Graphics.Blit(src, dst, _mat);
     }
 }

@@ -76,11 +76,9 @@ public class Dithering : MonoBehaviour
         _mat.SetFloat("_YOffset", yOffset);
 
         // Maps steps 0–5 to 0–0.83; e.g. 3 gives 0.5.
-        float col = color / 6.0f;
-        Shader.SetGlobalFloat("_color", col);
+        Shader.SetGlobalFloat("_color", color / 6.0f);
 
-        float gam = gamma;
-        Shader.SetGlobalFloat("_gamma", gam);
+        Shader.SetGlobalFloat("_gamma", gamma);
 
         // Upscale then downscale by setResolution; at 2, a 1920×1080 source becomes 3840×2160,
         // then 960×540 through the shader, then is stretched to dst.

@@ -115,15 +115,11 @@ public class Glitch : MonoBehaviour
         float sl_disp = 0.002f + Mathf.Pow(_scanLineJitter, 3) * 0.05f;
         _mat.SetVector("_ScanLineJitter", new Vector2(sl_disp, sl_thresh));
 
-        var v = new Vector2(_verticalJump, _verticalJumpTime);
-
-        _mat.SetVector("_VerticalJump", v);
+        _mat.SetVector("_VerticalJump", new Vector2(_verticalJump, _verticalJumpTime));
         _mat.SetFloat("_HorizontalShake", _horizontalShake * 0.2f);
 
         // Uses scaled time, so drift stops changing when Time.timeScale is zero.
-        var v_2 = new Vector2(colorDrift * 0.04f, Time.time * 606.11f);
-
-        _mat.SetVector("_ColorDrift", v_2);
+        _mat.SetVector("_ColorDrift", new Vector2(colorDrift * 0.04f, Time.time * 606.11f));
 
         Graphics.Blit(src, dst, _mat);
     }
