@@ -8,7 +8,7 @@ public class CamRECT : MonoBehaviour
     private float windowAspect;
     private float scaleWidth;
     private float scaleHeight;
-    private Object[] Sprites;
+    private Object[] gameObjects;
 
     private Camera cam;
 
@@ -79,8 +79,8 @@ public class CamRECT : MonoBehaviour
             scaleHeight = windowAspect / targetAspect;
         }
 
-        Sprites = FindObjectsOfType(typeof(GameObject));
-        foreach (GameObject gObject in Sprites) {
+        gameObjects = FindObjectsOfType(typeof(GameObject));
+        foreach (GameObject gObject in gameObjects) {
             if (!gObject.transform.parent) {
                 gObject.transform.localScale = new Vector3(scaleWidth, scaleHeight, gObject.transform.localScale.z);
             }
